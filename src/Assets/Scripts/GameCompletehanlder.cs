@@ -37,11 +37,12 @@ public class GameCompletehanlder : MonoBehaviour
     {
         Time.timeScale = 1f;
         t = PlayerPrefs.GetInt("CurrentLevel");
-        if (t==10)
+        if (t>10)
         {
             Application.LoadLevel("MainMenu");
 
         }
+        else
         Application.LoadLevel("Level" + t);
         print("Next Level is " + t);
     }
