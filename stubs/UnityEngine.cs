@@ -21,7 +21,6 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var g in objects.ToList()) Remove(g);
-            invokes.Clear();
             PlayerPrefs.values.Clear();
             levelToLoad = Application.loadedLevel = -1;
             Time.timeScale = 1f;
@@ -37,8 +36,8 @@ namespace UnityEngine
             for (int i = 0; i < invokes.Count; i++)
             {
                 var (script, method, time) = invokes[i];
-                invokes[i] = (script, method, time - Time.deltaTime);
-                if (time - Time.deltaTime > 0) continue;
+                time -= Time.deltaTime;
+                if (time > 0) { invokes[i] = (script, method, time); continue; }
                 invokes.RemoveAt(i--);
                 Call(script, method);
             }
@@ -47,7 +46,6 @@ namespace UnityEngine
             if (levelToLoad >= 0)
             {
                 foreach (var g in objects.ToList()) Remove(g);
-                invokes.Clear();
                 Application.loadedLevel = levelToLoad;
                 levelToLoad = -1;
                 scenes[Application.loadedLevel].build();
