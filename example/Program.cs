@@ -29,7 +29,7 @@ public static class Game
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
-        if (words[0] == "wait")
+        if (words[0] == "wait" && words.Length > 1)
             for (int i = (int)(float.Parse(words[1]) * 30); i > 0; i--) Engine.Frame(1 / 30f);
         else if (words[0] == "show")
         {
