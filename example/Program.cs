@@ -29,8 +29,8 @@ public static class Game
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
-        if (words[0] == "wait" && words.Length > 1)
-            for (int i = (int)(float.Parse(words[1]) * 30); i > 0; i--) Engine.Frame(1 / 30f);
+        if (words[0] == "wait" && words.Length > 1 && float.TryParse(words[1], out float seconds))
+            for (int i = (int)(seconds * 30); i > 0; i--) Engine.Frame(1 / 30f);
         else if (words[0] == "show")
         {
             Console.WriteLine("Scene: " + Engine.scenes[Application.loadedLevel].name);
@@ -40,7 +40,7 @@ public static class Game
                 Console.WriteLine("  " + g.name + (text ? ": " + text.text : ""));
             }
         }
-        else if (words.Length < 2) Console.WriteLine("Usage: <object> <method> [number], enter|exit <zone> <object>, wait <seconds>, show");
+        else if (words.Length < 2 || words[0] == "wait") Console.WriteLine("Usage: <object> <method> [number], enter|exit <zone> <object>, wait <seconds>, show");
         else if (words[0] == "enter" || words[0] == "exit")
         {
             GameObject zone = Find(words[1]), other = words.Length > 2 ? Find(words[2]) : null;
@@ -49,7 +49,7 @@ public static class Game
         else
         {
             var target = Find(words[0]);
-            if (target) target.SendMessage(words[1], words.Length > 2 ? int.Parse(words[2]) : null);
+            if (target) target.SendMessage(words[1], words.Length > 2 && int.TryParse(words[2], out int number) ? number : null);
         }
         Engine.Frame(1 / 30f);
     }

@@ -150,8 +150,8 @@ public class GameTests
         Load("Level1");
         Assert.True(Active("Taxi3") && !Active("Taxi1") && Active("dumpster2(Clone)"));
         Assert.Same(Find("Taxi3").transform, Object.FindObjectOfType<RCC_Camera>().playerCar);
-        Run("wait");
-        Assert.Contains("Usage", output.ToString());
+        Run("wait", "wait 1s", "Timer none x");
+        Assert.Equal(2, output.ToString().Split("Usage").Length - 1);
         Run("wait 56");
         Assert.Equal("1 : 03", TextOf("Timer"));
         Assert.False(Active("GameOver"));
