@@ -4,7 +4,7 @@ using ChartboostSDK;
 
 public class GameCompletehanlder : MonoBehaviour
 {
-    int t;
+    int nextLevel;
     public Text userCashText;
 
     void Start()
@@ -36,15 +36,15 @@ public class GameCompletehanlder : MonoBehaviour
     public void Next()
     {
         Time.timeScale = 1f;
-        t = PlayerPrefs.GetInt("CurrentLevel");
-        if (t>10)
+        nextLevel = PlayerPrefs.GetInt("CurrentLevel");
+        if (nextLevel>10)
         {
             Application.LoadLevel("MainMenu");
 
         }
         else
-        Application.LoadLevel("Level" + t);
-        print("Next Level is " + t);
+        Application.LoadLevel("Level" + nextLevel);
+        print("Next Level is " + nextLevel);
     }
     public void restart()
     {

@@ -112,10 +112,9 @@ public class GameplayScript : MonoBehaviour {
 
     public void ShowGameComplete() {
         
-        int a = PlayerPrefs.GetInt("CurrentLevel", 1);
-        a = a + 1;
-        PlayerPrefs.SetInt("CurrentLevel", a);
-        PlayerPrefs.SetInt("totalLevels", Mathf.Max(a, PlayerPrefs.GetInt("totalLevels", 1)));
+        int nextLevel = PlayerPrefs.GetInt("CurrentLevel", 1) + 1;
+        PlayerPrefs.SetInt("CurrentLevel", nextLevel);
+        PlayerPrefs.SetInt("totalLevels", Mathf.Max(nextLevel, PlayerPrefs.GetInt("totalLevels", 1)));
         isGameComplete = true;
         GameCompleteDialog.SetActive(true);
         Time.timeScale = 0f;
