@@ -21,8 +21,8 @@ public class BusSelectionHandler : MonoBehaviour {
 	void  Start () {
 
         counter = 1;
-        int m = PlayerPrefs.GetInt("Music", 0);
-        if (m == 0)
+        int music = PlayerPrefs.GetInt("Music", 0);
+        if (music == 0)
         {
             GameObject.Find("BgMusic").GetComponent<AudioSource>().Play();
 

@@ -8,8 +8,8 @@ public class LevelHandlerScript : MonoBehaviour {
 
 
 	void Start () {
-        int m = PlayerPrefs.GetInt("Music", 0);
-        if (m == 0)
+        int music = PlayerPrefs.GetInt("Music", 0);
+        if (music == 0)
         {
             GameObject.Find("BgMusic").GetComponent<AudioSource>().Play();
 
